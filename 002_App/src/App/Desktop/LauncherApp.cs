@@ -1,0 +1,154 @@
+using System;
+using System.Windows;
+using System.Diagnostics;
+using BrineNix.ToolBox.Common;
+using System.IO;
+namespace App.Desktop {
+	public sealed class LauncherApp: System.Windows.Application {
+		private bool contentLoaded;
+		private MainWindow mainWindow = null;
+
+		public LauncherApp() {
+			Current.DispatcherUnhandledException += new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(OnDispatcherUnhandledException);
+			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
+		}
+
+		private void OnDispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e) {
+			e.Handled = true;
+			ErrorLogger.GetInstance().LogException(e.Exception);
+		}
+
+		private void OnUnhandledException(object sender, UnhandledExceptionEventArgs e) {
+			ErrorLogger.GetInstance().WriteLog(e.ExceptionObject.ToString());
+		}
+
+		protected override void OnStartup(StartupEventArgs e) {
+			base.OnStartup(e);
+			Boolean condition = File.Exists(AppState.dataDirectory);
+			if (!condition) {
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372284), StringLookup.amf(1092372303), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372315), StringLookup.amf(1092372332), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372347), StringLookup.amf(1092372362), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372378), StringLookup.amf(1092372332), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372396), StringLookup.amf(1092372332), AppState.dataDirectory);
+			}
+
+			String theme = IniFileHelper.ReadFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372284), AppState.dataDirectory);
+			condition = theme != String.Empty;
+			if (!condition) {
+				theme = StringLookup.amf(1092372303);
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372284), StringLookup.amf(1092372303), AppState.dataDirectory);
+			}
+
+			condition = theme == StringLookup.amf(1092372303);
+			if (!condition) {
+				ThemeManager.SetTheme(StringLookup.amf(1092372442));
+			} else {
+				ThemeManager.SetTheme(StringLookup.amf(1092372421));
+			}
+
+			Process current = Process.GetCurrentProcess();
+			condition = Process.GetProcessesByName(current.ProcessName).Length > 1;
+			if (condition) {
+				MessageBoxResult result = MessageBox.Show(FindResource(StringLookup.amf(1092372459)).ToString(), StringLookup.amf(1092372477), MessageBoxButton.YesNo);
+				condition = result == MessageBoxResult.Yes;
+				if (condition) {
+					Process[] processes = Process.GetProcessesByName(current.ProcessName);
+					for (int index = 0; index < processes.Length; index++) {
+						Process other = processes[index];
+						try {
+							condition = current.Id == other.Id;
+							if (!condition) {
+								other.Kill();
+							}
+						} catch (Exception exception) {
+							MessageBox.Show(FindResource(StringLookup.amf(1092371983)).ToString(), StringLookup.amf(1092371997));
+							ErrorLogger.GetInstance().LogException(exception);
+							Shutdown();
+						}
+					}
+				} else {
+					Shutdown();
+					return;
+				}
+			}
+
+			try {
+				mainWindow = new MainWindow();
+				mainWindow.Hide();
+				String version = String.Empty;
+				condition = UpdateLauncher.InvokeHostCheck(out version);
+				if (condition) {
+					condition = UpdateLauncher.HasLaunched;
+					if (!condition) {
+						DispatchHelper.ShowMessage(MessageKind.Question, FindResource(StringLookup.amf(1092372009)).ToString() + version + FindResource(StringLookup.amf(1092372025)).ToString(), null);
+						condition = DispatchHelper.HasErrors;
+						if (condition) {
+							UpdateLauncher.RelaunchApplication();
+						} else {
+							ShowStartWindow();
+						}
+					} else {
+						UpdateLauncher.RelaunchApplication();
+					}
+				} else {
+					ShowStartWindow();
+				}
+			} catch (Exception exception) {
+				DispatchHelper.ShowMessage(MessageKind.Error, FindResource(StringLookup.amf(1092372040)).ToString(), StringLookup.amf(1092372060));
+				ErrorLogger.GetInstance().LogException(exception);
+				Shutdown();
+			}
+		}
+
+		private void ShowStartWindow() {
+			Boolean showCarousel = BrineNix.ToolBox.Common.StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372315), AppState.dataDirectory));
+			CarouselWindow carousel;
+			if (showCarousel) {
+				carousel = new CarouselWindow();
+				carousel.Activate();
+				carousel.Closed += new EventHandler(OnCarouselClosed);
+				carousel.ShowDialog();
+			} else {
+				ShowMainWindow();
+			}
+		}
+
+		private void OnCarouselClosed(object sender, EventArgs e) {
+			DispatchHelper.ShowMessage(MessageKind.Confirm, FindResource(StringLookup.amf(1092372068)).ToString(), null);
+			Boolean condition = DispatchHelper.HasErrors;
+			if (!condition) {
+				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372315), StringLookup.amf(1092372088), AppState.dataDirectory);
+			}
+
+			ShowMainWindow();
+		}
+
+		private void ShowMainWindow() {
+			mainWindow.Topmost = true;
+			mainWindow.ShowActivated = true;
+			mainWindow.Show();
+			mainWindow.Activate();
+			mainWindow.Focus();
+		}
+
+		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
+		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+		public void InitializeComponent() {
+			if (!this.contentLoaded) {
+				this.contentLoaded = true;
+				Uri resourceLocator = new Uri(StringLookup.amf(1092372100), UriKind.Relative);
+				LoadComponent(this, resourceLocator);
+			}
+		}
+
+		[System.STAThreadAttribute()]
+		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
+		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+		public static void Main() {
+			LauncherApp app = new LauncherApp();
+			app.InitializeComponent();
+			app.Run();
+		}
+	}
+}
