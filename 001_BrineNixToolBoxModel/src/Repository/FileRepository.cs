@@ -198,7 +198,7 @@ namespace BrineNix.ToolBox.Model.Repository
                     return false;
                 }
 
-                string urlFormat = "http://download.filehost.example/file/download";
+                string urlFormat = $"{EncryptHelper.Decrypt(ConfigurationManager.AppSettings["Download_API"])}/file/download";
                 var dictionaryParameters = new Dictionary<string, string>();
                 dictionaryParameters.Add("path", path);
                 dictionaryParameters.Add("file_id", file_id);

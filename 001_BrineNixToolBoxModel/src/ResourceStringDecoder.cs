@@ -1,0 +1,10 @@
+/// <summary>
+/// Stand-in for the hidden-string lookup: it decodes nothing and gives each id back as text.
+/// </summary>
+public static class ResourceStringDecoder
+{
+    public static string GetString(int id)
+    {
+        return id.ToString();
+    }
+}
