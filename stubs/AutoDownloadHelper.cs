@@ -6,7 +6,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
-using System.Web;
 
 namespace MServer.Https.HttpClient.Client
 {
@@ -30,7 +29,7 @@ namespace MServer.Https.HttpClient.Client
                             continue;
                         }
                         form.Append(form.Length > 0 ? "&" : string.Empty)
-                            .Append(HttpUtility.UrlEncode(pair.Key)).Append('=').Append(HttpUtility.UrlEncode(pair.Value));
+                            .Append(WebUtility.UrlEncode(pair.Key)).Append('=').Append(WebUtility.UrlEncode(pair.Value));
                     }
                     byte[] body = Encoding.UTF8.GetBytes(form.ToString());
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
@@ -48,7 +47,7 @@ namespace MServer.Https.HttpClient.Client
                         {
                             return false;
                         }
-                        string fileName = HttpUtility.UrlDecode(disposition.Substring(index + 9).Trim('"', ' '));
+                        string fileName = WebUtility.UrlDecode(disposition.Substring(index + 9).Trim('"', ' '));
                         long total = response.ContentLength;
                         long received = 0;
                         using (Stream input = response.GetResponseStream())

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Web;
 using System.Web.Script.Serialization;
 
 namespace BrineNix.ToolBox.Common
@@ -43,7 +42,7 @@ namespace BrineNix.ToolBox.Common
                     {
                         form.Append('&');
                     }
-                    form.Append(HttpUtility.UrlEncode(pair.Key)).Append('=').Append(HttpUtility.UrlEncode(pair.Value));
+                    form.Append(WebUtility.UrlEncode(pair.Key)).Append('=').Append(WebUtility.UrlEncode(pair.Value));
                 }
             }
             byte[] body = Encoding.UTF8.GetBytes(form.ToString());

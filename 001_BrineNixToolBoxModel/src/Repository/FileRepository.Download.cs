@@ -43,6 +43,10 @@ namespace BrineNix.ToolBox.Model.Repository
             {
                 return false;
             }
+            catch (UriFormatException)
+            {
+                return false;
+            }
         }
     }
 }
