@@ -211,7 +211,7 @@ namespace ToolBoxServer
                     Reply(context, tool == null ? 404 : 200, tool == null ? null : ToDetails(tool));
                     return;
                 case "GetClientVersion":
-                    Reply(context, 200, new ClientTokenResult { status = true, info = _state.ClientVersion });
+                    Reply(context, 200, new LoginResult { Success = true, Message = _state.ClientVersion, Url = BaseUrl + "/client/update" });
                     return;
             }
             SeedUser user = SignedIn(args[0]);

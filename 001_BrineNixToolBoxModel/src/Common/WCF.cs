@@ -20,5 +20,6 @@ namespace BrineNix.ToolBox.Common
         public const string GetClientToken = "GetClientToken";
         public const string SendError = "SendError";
         public const string ErrorInfo = "ErrorInfo";
+        public const string GetClientVersion = "GetClientVersion";
     }
 }

@@ -104,6 +104,30 @@ namespace App.Desktop
             e.Handled = true;
         }
         #endregion
+        #region 文件操作事件
+        private void ReportButton_Click(object sender, RoutedEventArgs e)
+        {
+            FileReportWindow report = new FileReportWindow();
+            report.SetFile((FileDetails)((Button)sender).DataContext);
+            report.Owner = this;
+            report.ShowDialog();
+        }
+
+        private async void ShareButton_Click(object sender, RoutedEventArgs e)
+        {
+            FileDetails file = (FileDetails)((Button)sender).DataContext;
+            FileOperationResult share = await FileRepository.FileShare(AppState.CurrentUser().Token, file.file_id);
+            if (!share.status)
+            {
+                DispatchHelper.ShowMessage(MessageKind.Warning, share.info, null);
+                return;
+            }
+            ClipboardWindow clipboard = new ClipboardWindow();
+            clipboard.SetSavedText(share.url_short);
+            clipboard.Owner = this;
+            clipboard.ShowDialog();
+        }
+        #endregion
         #region 文件排序事件
         private async void Btn_Download_Click(object sender, RoutedEventArgs e)
         {

@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace App.Desktop
+{
+	public delegate void NavigationCallback(object sender, RoutedEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace App.Desktop
+{
+	public static class PlugInEnvironment
+	{
+		/// <summary>
+		/// The Maya theme, one of the two ids LauncherApp sets.
+		/// </summary>
+		public static readonly string MayaId = StringLookup.amf(1092372442);
+	}
+}

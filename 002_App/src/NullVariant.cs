@@ -1,0 +1,6 @@
+/// <summary>
+/// A variant holding no value.
+/// </summary>
+internal class NullVariant : VariantBase
+{
+}
