@@ -12,8 +12,9 @@ namespace MServer.Https.HttpClient.Client
     public class AutoDownloadHelper
     {
         /// <summary>
-        /// POSTs the parameters but "path" to url and saves the reply in the folder "path" under
-        /// the file name the server gives plus ".666666". Progress is in hundredths of a percent.
+        /// POSTs the parameters but "path" to url and saves the reply in the folder "path", made
+        /// when missing, under the file name the server gives plus ".666666". Progress is in
+        /// hundredths of a percent.
         /// </summary>
         public Task<bool> ExecutesAsync(string url, Dictionary<string, string> parameters, Action<double> progress)
         {
@@ -50,6 +51,7 @@ namespace MServer.Https.HttpClient.Client
                         string fileName = WebUtility.UrlDecode(disposition.Substring(index + 9).Trim('"', ' '));
                         long total = response.ContentLength;
                         long received = 0;
+                        Directory.CreateDirectory(parameters["path"]);
                         using (Stream input = response.GetResponseStream())
                         using (FileStream output = new FileStream(Path.Combine(parameters["path"], fileName + ".666666"), FileMode.Create, FileAccess.Write))
                         {

@@ -356,7 +356,7 @@ namespace App.Desktop
 
                     if (File.Exists(filePath))
                     {
-                        md5 = EncryptHelper.CompressFile(savePath + @"\" + _result.list[i].name).ToLower();
+                        md5 = EncryptHelper.CompressFile(savePath + @"\" + _downLoadList[i].name).ToLower();
                         if (string.IsNullOrWhiteSpace(md5))
                         {
                             return;
@@ -364,7 +364,7 @@ namespace App.Desktop
                     }
 
                     //文件完好则不再下载
-                    if (File.Exists(filePath) && md5 == _result.list[i].fileMD5.ToLower())
+                    if (File.Exists(filePath) && md5 == _downLoadList[i].fileMD5.ToLower())
                     {
                         Dispatcher.Invoke(new Action(() =>
                         {
