@@ -58,6 +58,7 @@ namespace ToolBoxServer
                 {
                     int nameStart = headers.IndexOf("filename=\"") + 10;
                     fileName = headers.Substring(nameStart, headers.IndexOf('"', nameStart) - nameStart);
+                    fileName = fileName.Substring(fileName.LastIndexOfAny(new[] { '/', '\\' }) + 1);
                     content = value;
                 }
                 start = next;

@@ -68,7 +68,15 @@ namespace ToolBoxServer
                 }
                 catch (Exception ex)
                 {
-                    Reply(context, 500, new ClientTokenResult { status = false, info = ex.Message });
+                    try
+                    {
+                        Reply(context, 500, new ClientTokenResult { status = false, info = ex.Message });
+                    }
+                    catch (Exception)
+                    {
+                        // The reply was already sent or the client has gone: drop it and serve the next.
+                        context.Response.Abort();
+                    }
                 }
             }
         }
@@ -118,6 +126,7 @@ namespace ToolBoxServer
                 case "/getQRcodeState": Reply(context, 200, QRCodeState(form["code"])); return;
                 case "/qrcode/confirm": Reply(context, 200, ConfirmQRCode(form["code"], form["userName"], form["password"])); return;
                 case "/file/download": Download(context, form); return;
+                case "/client/update": ReplyBytes(context, Encoding.UTF8.GetBytes("<html><body>Newest client version: " + WebUtility.HtmlEncode(_state.ClientVersion) + "</body></html>"), "text/html; charset=utf-8"); return;
             }
             string token = form["auth_token"];
             SeedUser user = SignedIn(token);
@@ -215,7 +224,7 @@ namespace ToolBoxServer
                     return;
             }
             SeedUser user = SignedIn(args[0]);
-            if (user == null && method == "SendError" && _state.ClientTokens.ContainsKey(args[0]))
+            if (user == null && args[0] != null && _state.ClientTokens.ContainsKey(args[0]))
             {
                 user = _state.Users.First(u => u.UserName == _state.ClientTokens[args[0]]);
             }

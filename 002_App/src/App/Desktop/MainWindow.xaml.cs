@@ -46,6 +46,7 @@ namespace App.Desktop
 			}
 			ToolDetails details = await ToolRepository.GetToolDetails(tool.TID.ToString());
 			ToolDetailWindow window = new ToolDetailWindow();
+			window.Owner = this;
 			window.SetTool(details);
 			window.SetIniSection(AppState.dataDirectory);
 			window.RefreshDetails();
