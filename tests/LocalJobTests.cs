@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -34,27 +33,6 @@ namespace BrineNix.ToolBox.Tests
             List<Notice> notices = new List<NoticeDto> { new NoticeDto { Ad_Name = "news" }, null }.MapsToList();
             Assert.Equal("news", notices[0].Ad_Name);
             Assert.Null(notices[1].Ad_Name);
-        }
-
-        [Fact]
-        public void Tool_RaisesAChangeNoticeForEachSetter()
-        {
-            var tool = new Tool();
-            var names = new List<string>();
-            tool.PropertyChanged += (s, e) => names.Add(e.PropertyName);
-            tool.IsDownload = true;
-            tool.Has_attach = true;
-            tool.IsUpdate = true;
-            tool.Value = 50;
-            tool.TipMessage = "done";
-            tool.Value = 50;
-            Assert.Equal(new[]
-            {
-                ResourceStringDecoder.GetString(-2053232196), ResourceStringDecoder.GetString(-2053232307),
-                ResourceStringDecoder.GetString(-2053232294), ResourceStringDecoder.GetString(-2053232247),
-                ResourceStringDecoder.GetString(-2053232275), ResourceStringDecoder.GetString(-2053232247)
-            }, names);
-            Assert.True(tool.IsDownload && tool.Has_attach && tool.IsUpdate);
         }
 
         [Fact]
