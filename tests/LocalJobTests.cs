@@ -72,6 +72,12 @@ namespace BrineNix.ToolBox.Tests
                 Assert.ThrowsAny<IOException>(() => FileRepository.UnZip2(zip, target, false));
                 Assert.True(FileRepository.UnZip2(zip, target, true));
                 Assert.Equal("new", File.ReadAllText(target + "a.txt"));
+
+                string bare = Path.Combine(folder.Path, "bare");
+                Directory.CreateDirectory(bare);
+                File.WriteAllText(Path.Combine(bare, "a.txt"), "old");
+                Assert.True(FileRepository.UnZip2(zip, bare, true));
+                Assert.Equal("new", File.ReadAllText(Path.Combine(bare, "a.txt")));
             }
         }
 

@@ -386,7 +386,7 @@ namespace BrineNix.ToolBox.Model.Repository
                 {
                     foreach (var zipArchiveEntry in ziparch.Entries)
                     {
-                        string entryPath = str_UNZipFileToPath + zipArchiveEntry.FullName;
+                        string entryPath = Path.Combine(str_UNZipFileToPath, zipArchiveEntry.FullName);
                         if (!IsInsideFolder(str_UNZipFileToPath, entryPath))
                         {
                             continue;
