@@ -78,6 +78,25 @@ namespace BrineNix.ToolBox.Tests
         }
 
         [Fact]
+        public void ByteBuffer2_ReadsABigEndianInt32()
+        {
+            var buffer = new ByteBuffer2(new byte[] { 0x01, 0x02, 0x03, 0x04 });
+            Assert.Equal(0x01020304, buffer.ReadBigEndianInt32());
+        }
+
+        [Fact]
+        public void LongValue_TakesAnIntValue()
+        {
+            var source = new IntValue();
+            source.IntValue2(-7);
+            source.Tag("t");
+            var target = new LongValue();
+            target.Assign(source);
+            Assert.Equal(-7L, target.Magnitude());
+            Assert.Equal("t", target.Tag());
+        }
+
+        [Fact]
         public void UpdateLauncher_FindsTheServersNewerVersion()
         {
             string version;

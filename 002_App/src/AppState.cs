@@ -20,7 +20,7 @@ public static class AppState {
         for (int num = 0; num < childrenCount; num++) {
             System.Windows.DependencyObject child = System.Windows.Media.VisualTreeHelper.GetChild(current, num);
             T val = child as T;
-            if (val == null) {
+            if (val == null || !condition(val)) {
                 val = FindVisualChild<T>(child, condition);
                 if (val != null) {
                     return val;

@@ -456,6 +456,6 @@ internal sealed class ByteBuffer2 : IDisposable
             this._position = this._length;
             throw new Exception();
         }
-        return this._buffer[i - 3] << 16 | (this._buffer[i - 4] << 24 | (this._buffer[i - 1] << 8 | this._buffer[i - 2]));
+        return this._buffer[i - 3] << 16 | (this._buffer[i - 4] << 24 | (this._buffer[i - 2] << 8 | this._buffer[i - 1]));
     }
 }

@@ -36,7 +36,7 @@ public sealed class ErrorLogger
         // to the caller.
         string path = directory + DateTime.Now.ToString(StringLookup.Get(1092373347)) + StringLookup.Get(1092373362);
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
-        builder.Append(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+        builder.Append(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
         builder.Append("\t");
         builder.Append(content);
         builder.Append(Environment.NewLine);

@@ -78,6 +78,9 @@ internal sealed class LongValue : VariantBase
             case 22:
                 Magnitude((long)(Convert.ToByte(((ByteValue)srcValue).Value())));
                 break;
+            case 1:
+                Magnitude((long)(((IntValue)srcValue).IntValue2()));
+                break;
             case 4:
                 Magnitude((long)(((Int16Value)srcValue).GetInt16()));
                 break;

@@ -68,6 +68,9 @@ internal sealed class UnsignedNativeValue : VariantBase
                 break;
             default:
                 throw new ArgumentOutOfRangeException();
+            case 1:
+                UnsignedValue((UIntPtr)(ulong)(((IntValue)srcValue).IntValue2()));
+                break;
             case 19:
                 UnsignedValue((UIntPtr)(uint)(((UShortValue)srcValue).Value()));
                 break;

@@ -29,9 +29,8 @@ namespace App.Desktop
                 if (!string.IsNullOrEmpty(this.clipboardTextBox.Text))
                 {
                     Clipboard.SetDataObject(this.clipboardTextBox.Text);
+                    DispatchHelper.ShowMessage(MessageKind.Success, this.FindResource("CopySuccess").ToString(), null);
                 }
-
-                DispatchHelper.ShowMessage(MessageKind.Success, this.FindResource("CopySuccess").ToString(), null);
             }
             catch (Exception err)
             {

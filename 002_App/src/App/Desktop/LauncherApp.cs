@@ -65,6 +65,7 @@ namespace App.Desktop {
 							MessageBox.Show(FindResource(StringLookup.amf(1092371983)).ToString(), StringLookup.amf(1092371997));
 							ErrorLogger.GetInstance().LogException(exception);
 							Shutdown();
+							return;
 						}
 					}
 				} else {

@@ -15,7 +15,7 @@ namespace App.Desktop
 		/// </summary>
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var str = value.ToString();
+            var str = value?.ToString();
             if(str == StringLookup.amf(1092375993))
             {
             	return Visibility.Collapsed;

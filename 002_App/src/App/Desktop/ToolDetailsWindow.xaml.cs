@@ -98,7 +98,7 @@ namespace App.Desktop
                 strIsFollow = "follow";
             }
             string url = saveUrl.Replace("Tool/index", null) +
-                         strIsFollow + "?from=xiazaiqi&id=";
+                         strIsFollow + "?from=xiazaiqi&id=" + GetTool().ID;
             Process.Start("IExplore.exe", url);
 
             e.Handled = true;
@@ -318,6 +318,7 @@ namespace App.Desktop
             catch (Exception ex)
             {
                 ErrorLogger.GetInstance().LogException(ex);
+                _downLoadList.Clear();
             }
         }
 
@@ -359,7 +360,7 @@ namespace App.Desktop
                         md5 = EncryptHelper.CompressFile(savePath + @"\" + _downLoadList[i].name).ToLower();
                         if (string.IsNullOrWhiteSpace(md5))
                         {
-                            return;
+                            continue;
                         }
                     }
 
