@@ -78,9 +78,9 @@ namespace BrineNix.ToolBox.Tests
         }
 
         [Fact]
-        public void ByteBuffer2_ReadsABigEndianInt32()
+        public void ByteBuffer_ReadsABigEndianInt32()
         {
-            var buffer = new ByteBuffer2(new byte[] { 0x01, 0x02, 0x03, 0x04 });
+            var buffer = new ByteBuffer(new byte[] { 0x01, 0x02, 0x03, 0x04 });
             Assert.Equal(0x01020304, buffer.ReadBigEndianInt32());
         }
 
@@ -88,7 +88,7 @@ namespace BrineNix.ToolBox.Tests
         public void LongValue_TakesAnIntValue()
         {
             var source = new IntValue();
-            source.IntValue2(-7);
+            source.Value(-7);
             source.Tag("t");
             var target = new LongValue();
             target.Assign(source);

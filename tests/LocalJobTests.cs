@@ -55,7 +55,7 @@ namespace BrineNix.ToolBox.Tests
         }
 
         [Fact]
-        public void UnZip2_WithIsDeleteFile_ReplacesFilesAlreadyThere()
+        public void UnZip_WithIsDeleteFile_ReplacesFilesAlreadyThere()
         {
             using (var folder = new TempFolder())
             {
@@ -69,14 +69,14 @@ namespace BrineNix.ToolBox.Tests
                 Directory.CreateDirectory(target);
                 File.WriteAllText(target + "a.txt", "old");
 
-                Assert.ThrowsAny<IOException>(() => FileRepository.UnZip2(zip, target, false));
-                Assert.True(FileRepository.UnZip2(zip, target, true));
+                Assert.ThrowsAny<IOException>(() => FileRepository.UnZip(zip, target, false));
+                Assert.True(FileRepository.UnZip(zip, target, true));
                 Assert.Equal("new", File.ReadAllText(target + "a.txt"));
 
                 string bare = Path.Combine(folder.Path, "bare");
                 Directory.CreateDirectory(bare);
                 File.WriteAllText(Path.Combine(bare, "a.txt"), "old");
-                Assert.True(FileRepository.UnZip2(zip, bare, true));
+                Assert.True(FileRepository.UnZip(zip, bare, true));
                 Assert.Equal("new", File.ReadAllText(Path.Combine(bare, "a.txt")));
             }
         }

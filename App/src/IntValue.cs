@@ -5,12 +5,12 @@ internal sealed class IntValue : NullVariant
 {
     private int _value;
 
-    public int IntValue2()
+    public int Value()
     {
         return this._value;
     }
 
-    public void IntValue2(int val)
+    public void Value(int val)
     {
         this._value = val;
     }
@@ -34,7 +34,7 @@ internal sealed class IntValue : NullVariant
         }
         else
         {
-            IntValue2(((IntValue)srcValue).IntValue2());
+            Value(((IntValue)srcValue).Value());
         }
         return this;
     }
@@ -42,7 +42,7 @@ internal sealed class IntValue : NullVariant
     public override VariantBase Clone()
     {
         IntValue int32Value = new IntValue();
-        int32Value.IntValue2(this._value);
+        int32Value.Value(this._value);
         int32Value.Tag(Tag());
         return int32Value;
     }

@@ -79,7 +79,7 @@ internal sealed class LongValue : VariantBase
                 Magnitude((long)(Convert.ToByte(((ByteValue)srcValue).Value())));
                 break;
             case 1:
-                Magnitude((long)(((IntValue)srcValue).IntValue2()));
+                Magnitude((long)(((IntValue)srcValue).Value()));
                 break;
             case 4:
                 Magnitude((long)(((Int16Value)srcValue).GetInt16()));

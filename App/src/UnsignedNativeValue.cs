@@ -69,7 +69,7 @@ internal sealed class UnsignedNativeValue : VariantBase
             default:
                 throw new ArgumentOutOfRangeException();
             case 1:
-                UnsignedValue((UIntPtr)(ulong)(((IntValue)srcValue).IntValue2()));
+                UnsignedValue((UIntPtr)(ulong)(((IntValue)srcValue).Value()));
                 break;
             case 19:
                 UnsignedValue((UIntPtr)(uint)(((UShortValue)srcValue).Value()));

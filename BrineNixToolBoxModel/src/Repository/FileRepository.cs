@@ -375,7 +375,7 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>
         /// 解压文件 解压的同时，删除压缩包
         /// </summary>
-        public static bool UnZip2(string str_UNZipFilePath, string str_UNZipFileToPath, bool IsDeleteFile)
+        public static bool UnZip(string str_UNZipFilePath, string str_UNZipFileToPath, bool IsDeleteFile)
         {
 
             if (IsDeleteFile)

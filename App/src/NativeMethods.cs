@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 /// With SetLastError set, Marshal.GetLastWin32Error gives the failure cause after a false or zero
 /// return.
 /// </summary>
-public sealed class NativeMethods2
+public sealed class NativeMethods
 {
 	[DllImport("user32.dll", EntryPoint = "RegisterHotKey", SetLastError = true)]
 	public static extern bool RegisterHotKey(IntPtr hWnd, int id, int modifiers, int virtualKey);

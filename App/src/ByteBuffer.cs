@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 /// Stream-like buffer over a byte array. Fields hold absolute indexes into _buffer; Length,
 /// Position and GetCapacity subtract _origin, so callers see offsets from the segment start.
 /// </summary>
-internal sealed class ByteBuffer2 : IDisposable
+internal sealed class ByteBuffer : IDisposable
 {
     private byte[] _buffer;
 
@@ -25,13 +25,13 @@ internal sealed class ByteBuffer2 : IDisposable
 
     private bool _disposed;
 
-    public ByteBuffer2() : this(0) { }
+    public ByteBuffer() : this(0) { }
 
     /// <summary>
     /// Owns a new zeroed array that may grow; length and position start at zero. A negative
     /// capacity throws.
     /// </summary>
-    public ByteBuffer2(int capacity)
+    public ByteBuffer(int capacity)
     {
         if (capacity < 0)
             throw new ArgumentOutOfRangeException();
@@ -43,13 +43,13 @@ internal sealed class ByteBuffer2 : IDisposable
         this._isOpen = true;
     }
 
-    public ByteBuffer2(byte[] buffer) : this(buffer, true) { }
+    public ByteBuffer(byte[] buffer) : this(buffer, true) { }
 
     /// <summary>
     /// Keeps the caller's array itself, so writes show up in it. It is not expandable, so growing
     /// past its length throws.
     /// </summary>
-    public ByteBuffer2(byte[] buffer, bool writable)
+    public ByteBuffer(byte[] buffer, bool writable)
     {
         if (buffer == null)
             throw new ArgumentNullException();
@@ -61,13 +61,13 @@ internal sealed class ByteBuffer2 : IDisposable
         this._isOpen = true;
     }
 
-    public ByteBuffer2(byte[] buffer, int index, int count) : this(buffer, index, count, true) { }
+    public ByteBuffer(byte[] buffer, int index, int count) : this(buffer, index, count, true) { }
 
     /// <summary>
     /// Covers buffer from index to index + count. Example: a 10-byte array with index 2 and count 5
     /// gives origin 2, position 2 and length 7, and Length() returns 5.
     /// </summary>
-    public ByteBuffer2(byte[] buffer, int index, int count, bool writable)
+    public ByteBuffer(byte[] buffer, int index, int count, bool writable)
     {
         if (buffer == null)
             throw new ArgumentNullException();
