@@ -92,7 +92,7 @@ namespace BrineNix.ToolBox.Tests
             source.Tag("t");
             var target = new LongValue();
             target.Assign(source);
-            Assert.Equal(-7L, target.Magnitude());
+            Assert.Equal(-7L, target.Value());
             Assert.Equal("t", target.Tag());
         }
 

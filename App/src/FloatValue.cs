@@ -5,7 +5,7 @@ internal sealed class FloatValue : VariantBase
 {
     private float _value;
 
-    public float Amount()
+    public float Value()
     {
         return this._value;
     }

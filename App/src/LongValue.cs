@@ -6,22 +6,22 @@ using System.Runtime.CompilerServices;
 /// </summary>
 internal sealed class LongValue : VariantBase
 {
-    private long _magnitude;
+    private long _value;
 
-    public long Magnitude()
+    public long Value()
     {
-        return this._magnitude;
+        return this._value;
     }
 
-    public void Magnitude(long val)
+    public void Value(long val)
     {
-        this._magnitude = val;
+        this._value = val;
     }
 
     [SpecialName]
     public override object GetBoxed()
     {
-        return Magnitude();
+        return Value();
     }
 
     [SpecialName]
@@ -32,20 +32,20 @@ internal sealed class LongValue : VariantBase
         // OverflowException when the value is out of range.
         if (value is ulong)
         {
-            Magnitude((long)((ulong)value));
+            Value((long)((ulong)value));
             return;
         }
         if (value is float)
         {
-            Magnitude((long)((float)value));
+            Value((long)((float)value));
             return;
         }
         if (value is double)
         {
-            Magnitude((long)((double)value));
+            Value((long)((double)value));
             return;
         }
-        Magnitude(Convert.ToInt64(value));
+        Value(Convert.ToInt64(value));
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ internal sealed class LongValue : VariantBase
     public override VariantBase Clone()
     {
         LongValue int64Value = new LongValue();
-        int64Value.Magnitude(this._magnitude);
+        int64Value.Value(this._value);
         int64Value.Tag(Tag());
         return int64Value;
     }
@@ -76,54 +76,54 @@ internal sealed class LongValue : VariantBase
         switch (srcValue.GetTypeCode())
         {
             case 22:
-                Magnitude((long)(Convert.ToByte(((ByteValue)srcValue).Value())));
+                Value((long)(Convert.ToByte(((ByteValue)srcValue).Value())));
                 break;
             case 1:
-                Magnitude((long)(((IntValue)srcValue).Value()));
+                Value((long)(((IntValue)srcValue).Value()));
                 break;
             case 4:
-                Magnitude((long)(((Int16Value)srcValue).GetInt16()));
+                Value((long)(((Int16Value)srcValue).GetInt16()));
                 break;
             case 21:
-                Magnitude((long)(((ShortValue)srcValue).Value()));
+                Value((long)(((ShortValue)srcValue).Value()));
                 break;
             case 15:
-                Magnitude((long)(((CharValue)srcValue).Value()));
+                Value((long)(((CharValue)srcValue).Value()));
                 break;
             case 19:
-                Magnitude((long)(((UShortValue)srcValue).Value()));
+                Value((long)(((UShortValue)srcValue).Value()));
                 break;
             case 2:
-                Magnitude((long)(((UIntValue)srcValue).Value()));
+                Value((long)(((UIntValue)srcValue).Value()));
                 break;
             case 17:
-                Magnitude(((LongValue)srcValue).Magnitude());
+                Value(((LongValue)srcValue).Value());
                 break;
             case 18:
-                Magnitude((long)(((UInt64Variant)srcValue).Value()));
+                Value((long)(((UInt64Variant)srcValue).Value()));
                 break;
             case 7:
-                Magnitude(Convert.ToInt64(((DecimalValue)srcValue).Value()));
+                Value(Convert.ToInt64(((DecimalValue)srcValue).Value()));
                 break;
             case 8:
-                Magnitude(Convert.ToInt64(((ObjectValue)srcValue).Content()));
+                Value(Convert.ToInt64(((ObjectValue)srcValue).Content()));
                 break;
             case 13:
-                Magnitude((long)(((IntPointerValue)srcValue).Value()));
+                Value((long)(((IntPointerValue)srcValue).Value()));
                 break;
             case 23:
-                Magnitude((long)((ulong)((UnsignedNativeValue)srcValue).UnsignedValue()));
+                Value((long)((ulong)((UnsignedNativeValue)srcValue).UnsignedValue()));
                 break;
             case 20:
-                Magnitude((long)(((FloatValue)srcValue).Amount()));
+                Value((long)(((FloatValue)srcValue).Value()));
                 break;
             default:
                 throw new ArgumentOutOfRangeException();
             case 5:
-                Magnitude((long)(((ByteVariant)srcValue).Value()));
+                Value((long)(((ByteVariant)srcValue).Value()));
                 break;
             case 24:
-                Magnitude((long)(((DoubleValue)srcValue).Value()));
+                Value((long)(((DoubleValue)srcValue).Value()));
                 break;
         }
         return this;

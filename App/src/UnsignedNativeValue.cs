@@ -78,7 +78,7 @@ internal sealed class UnsignedNativeValue : VariantBase
                 UnsignedValue((UIntPtr)(((UIntValue)srcValue).Value()));
                 break;
             case 17:
-                UnsignedValue((UIntPtr)(ulong)(((LongValue)srcValue).Magnitude()));
+                UnsignedValue((UIntPtr)(ulong)(((LongValue)srcValue).Value()));
                 break;
             case 18:
                 UnsignedValue((UIntPtr)(((UInt64Variant)srcValue).Value()));
@@ -87,7 +87,7 @@ internal sealed class UnsignedNativeValue : VariantBase
                 UnsignedValue((nuint)(((ObjectValue)srcValue).Content()));
                 break;
             case 20:
-                UnsignedValue((UIntPtr)((ulong)(((FloatValue)srcValue).Amount())));
+                UnsignedValue((UIntPtr)((ulong)(((FloatValue)srcValue).Value())));
                 break;
             case 7:
                 UnsignedValue(new UIntPtr((ulong)(Convert.ToUInt64(((DecimalValue)srcValue).Value()))));

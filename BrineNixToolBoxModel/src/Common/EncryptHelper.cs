@@ -43,7 +43,7 @@ namespace BrineNix.ToolBox.Common
         /// <summary>
         /// 文件MD5: empty text when the file can't be read, as when another program holds it.
         /// </summary>
-        public static string CompressFile(string path)
+        public static string HashFile(string path)
         {
             try
             {

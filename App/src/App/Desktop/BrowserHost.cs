@@ -7,7 +7,7 @@ namespace App.Desktop
 {
 	/// <summary>
 	/// Hosts the WinForms WebBrowser in the Border it is given. The page closes the window by
-	/// calling window.external.CloseWindow(), which runs the callback kept by bgz(callback).
+	/// calling window.external.CloseWindow(), which runs the callback kept by SetCloseCallback.
 	/// </summary>
 	[ComVisible(true)]
 	public sealed class BrowserHost : WindowsFormsHost
@@ -22,12 +22,12 @@ namespace App.Desktop
 			border.Child = this;
 		}
 
-		public void bgz(NavigationCallback callback)
+		public void SetCloseCallback(NavigationCallback callback)
 		{
 			closeCallback = callback;
 		}
 
-		public System.Windows.Forms.WebBrowser bgz()
+		public System.Windows.Forms.WebBrowser GetBrowser()
 		{
 			return browser;
 		}

@@ -25,9 +25,9 @@ namespace App.Desktop
 			browserHost = new BrowserHost(hostBorder);
 			 // CloseTimer goes to the host as a NavigationCallback and is also the close button's
 			 // handler.
-			 browserHost.bgz(new NavigationCallback( CloseTimer));
-           wb= browserHost.bgz();
-           wb.Navigate(new Uri(StringLookup.amf(1092378489)));
+			 browserHost.SetCloseCallback(new NavigationCallback( CloseTimer));
+           wb= browserHost.GetBrowser();
+           wb.Navigate(new Uri(StringLookup.Get(1092378489)));
 		}
 		/// <summary>
 		/// Activates the owner after closing so focus goes back to it.

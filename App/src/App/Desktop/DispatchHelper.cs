@@ -8,14 +8,14 @@ namespace App.Desktop
 	/// </summary>
 	public static class DispatchHelper
 	{
-		private static bool hasErrors;
+		private static bool confirmed;
 
 		/// <summary>
 		/// The user's yes to the last Question or Confirm message.
 		/// </summary>
-		public static bool HasErrors
+		public static bool Confirmed
 		{
-			get { return hasErrors; }
+			get { return confirmed; }
 		}
 
 		public static void ShowMessage(MessageKind kind, string message, string caption)
@@ -44,7 +44,7 @@ namespace App.Desktop
 				MessageBoxResult result = MessageBox.Show(message, caption ?? string.Empty, button, image);
 				if (kind == MessageKind.Question || kind == MessageKind.Confirm)
 				{
-					hasErrors = result == MessageBoxResult.Yes || result == MessageBoxResult.OK;
+					confirmed = result == MessageBoxResult.Yes || result == MessageBoxResult.OK;
 				}
 			}));
 		}

@@ -10,12 +10,12 @@ namespace App.Desktop
 		private bool confirmed;
 		private string folder;
 
-		public void air(bool value)
+		public void SetConfirmed(bool value)
 		{
 			this.confirmed = value;
 		}
 
-		public void air(string value)
+		public void SetFolder(string value)
 		{
 			this.folder = value;
 		}

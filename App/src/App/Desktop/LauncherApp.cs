@@ -26,31 +26,31 @@ namespace App.Desktop {
 			base.OnStartup(e);
 			Boolean condition = File.Exists(AppState.dataDirectory);
 			if (!condition) {
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372284), StringLookup.amf(1092372303), AppState.dataDirectory);
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372315), StringLookup.amf(1092372332), AppState.dataDirectory);
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372347), StringLookup.amf(1092372362), AppState.dataDirectory);
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372378), StringLookup.amf(1092372332), AppState.dataDirectory);
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372396), StringLookup.amf(1092372332), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372284), StringLookup.Get(1092372303), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372315), StringLookup.Get(1092372332), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372347), StringLookup.Get(1092372362), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372378), StringLookup.Get(1092372332), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372396), StringLookup.Get(1092372332), AppState.dataDirectory);
 			}
 
-			String theme = IniFileHelper.ReadFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372284), AppState.dataDirectory);
+			String theme = IniFileHelper.ReadFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372284), AppState.dataDirectory);
 			condition = theme != String.Empty;
 			if (!condition) {
-				theme = StringLookup.amf(1092372303);
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372284), StringLookup.amf(1092372303), AppState.dataDirectory);
+				theme = StringLookup.Get(1092372303);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372284), StringLookup.Get(1092372303), AppState.dataDirectory);
 			}
 
-			condition = theme == StringLookup.amf(1092372303);
+			condition = theme == StringLookup.Get(1092372303);
 			if (!condition) {
-				ThemeManager.SetTheme(StringLookup.amf(1092372442));
+				ThemeManager.SetTheme(StringLookup.Get(1092372442));
 			} else {
-				ThemeManager.SetTheme(StringLookup.amf(1092372421));
+				ThemeManager.SetTheme(StringLookup.Get(1092372421));
 			}
 
 			Process current = Process.GetCurrentProcess();
 			condition = Process.GetProcessesByName(current.ProcessName).Length > 1;
 			if (condition) {
-				MessageBoxResult result = MessageBox.Show(FindResource(StringLookup.amf(1092372459)).ToString(), StringLookup.amf(1092372477), MessageBoxButton.YesNo);
+				MessageBoxResult result = MessageBox.Show(FindResource(StringLookup.Get(1092372459)).ToString(), StringLookup.Get(1092372477), MessageBoxButton.YesNo);
 				condition = result == MessageBoxResult.Yes;
 				if (condition) {
 					Process[] processes = Process.GetProcessesByName(current.ProcessName);
@@ -62,7 +62,7 @@ namespace App.Desktop {
 								other.Kill();
 							}
 						} catch (Exception exception) {
-							MessageBox.Show(FindResource(StringLookup.amf(1092371983)).ToString(), StringLookup.amf(1092371997));
+							MessageBox.Show(FindResource(StringLookup.Get(1092371983)).ToString(), StringLookup.Get(1092371997));
 							ErrorLogger.GetInstance().LogException(exception);
 							Shutdown();
 							return;
@@ -82,8 +82,8 @@ namespace App.Desktop {
 				if (condition) {
 					condition = UpdateLauncher.HasLaunched;
 					if (!condition) {
-						DispatchHelper.ShowMessage(MessageKind.Question, FindResource(StringLookup.amf(1092372009)).ToString() + version + FindResource(StringLookup.amf(1092372025)).ToString(), null);
-						condition = DispatchHelper.HasErrors;
+						DispatchHelper.ShowMessage(MessageKind.Question, FindResource(StringLookup.Get(1092372009)).ToString() + version + FindResource(StringLookup.Get(1092372025)).ToString(), null);
+						condition = DispatchHelper.Confirmed;
 						if (condition) {
 							UpdateLauncher.RelaunchApplication();
 						} else {
@@ -96,14 +96,14 @@ namespace App.Desktop {
 					ShowStartWindow();
 				}
 			} catch (Exception exception) {
-				DispatchHelper.ShowMessage(MessageKind.Error, FindResource(StringLookup.amf(1092372040)).ToString(), StringLookup.amf(1092372060));
+				DispatchHelper.ShowMessage(MessageKind.Error, FindResource(StringLookup.Get(1092372040)).ToString(), StringLookup.Get(1092372060));
 				ErrorLogger.GetInstance().LogException(exception);
 				Shutdown();
 			}
 		}
 
 		private void ShowStartWindow() {
-			Boolean showCarousel = BrineNix.ToolBox.Common.StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372315), AppState.dataDirectory));
+			Boolean showCarousel = BrineNix.ToolBox.Common.StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372315), AppState.dataDirectory));
 			CarouselWindow carousel;
 			if (showCarousel) {
 				carousel = new CarouselWindow();
@@ -116,10 +116,10 @@ namespace App.Desktop {
 		}
 
 		private void OnCarouselClosed(object sender, EventArgs e) {
-			DispatchHelper.ShowMessage(MessageKind.Confirm, FindResource(StringLookup.amf(1092372068)).ToString(), null);
-			Boolean condition = DispatchHelper.HasErrors;
+			DispatchHelper.ShowMessage(MessageKind.Confirm, FindResource(StringLookup.Get(1092372068)).ToString(), null);
+			Boolean condition = DispatchHelper.Confirmed;
 			if (!condition) {
-				IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092372315), StringLookup.amf(1092372088), AppState.dataDirectory);
+				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372315), StringLookup.Get(1092372088), AppState.dataDirectory);
 			}
 
 			ShowMainWindow();
@@ -138,7 +138,7 @@ namespace App.Desktop {
 		public void InitializeComponent() {
 			if (!this.contentLoaded) {
 				this.contentLoaded = true;
-				Uri resourceLocator = new Uri(StringLookup.amf(1092372100), UriKind.Relative);
+				Uri resourceLocator = new Uri(StringLookup.Get(1092372100), UriKind.Relative);
 				LoadComponent(this, resourceLocator);
 			}
 		}

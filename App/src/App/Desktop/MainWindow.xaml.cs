@@ -48,7 +48,7 @@ namespace App.Desktop
 			ToolDetailWindow window = new ToolDetailWindow();
 			window.Owner = this;
 			window.SetTool(details);
-			window.SetIniSection(AppState.dataDirectory);
+			window.SetIniPath(AppState.dataDirectory);
 			window.RefreshDetails();
 			window.Show();
 		}

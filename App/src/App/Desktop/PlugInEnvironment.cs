@@ -5,6 +5,6 @@ namespace App.Desktop
 		/// <summary>
 		/// The Maya theme, one of the two ids LauncherApp sets.
 		/// </summary>
-		public static readonly string MayaId = StringLookup.amf(1092372442);
+		public static readonly string MayaId = StringLookup.Get(1092372442);
 	}
 }

@@ -12,11 +12,9 @@ namespace App.Desktop
 
 		private void ConfirmButton_Click(object sender, RoutedEventArgs e)
 		{
-			// The flag is saved only if the confirmation reports no errors. The window closes
-			// either way.
+			// The flag is saved only if the user does not confirm. The window closes either way.
 			DispatchHelper.ShowMessage(MessageKind.Confirm, this.FindResource(StringLookup.Get(1092372068)).ToString(), null);
-			bool hasErrors = DispatchHelper.HasErrors;
-			if (!hasErrors)
+			if (!DispatchHelper.Confirmed)
 			{
 				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372315), StringLookup.Get(1092372088), AppState.dataDirectory);
 			}

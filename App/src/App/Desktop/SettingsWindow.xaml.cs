@@ -11,38 +11,38 @@ namespace App.Desktop
 	/// </summary>
 	public sealed partial class SettingsWindow : Window
 	{		
-	    #region Log
+	    #region Completed
 		/// <summary>
 		/// Static, so every SettingsWindow shares one handler list and subscribers hear the outcome
 		/// of every dialog.
 		/// </summary>
-		private static EventHandler<FolderSelectedEventArgs> Log;
+		private static EventHandler<FolderSelectedEventArgs> Completed;
 		/// <summary>
-		/// Lock-free add: CompareExchange stores the combined list only if Log is unchanged since
+		/// Lock-free add: CompareExchange stores the combined list only if Completed is unchanged since
 		/// it was read, and otherwise retries, so concurrent adds are not lost.
 		/// </summary>
-		public static void AddCompleted(EventHandler<FolderSelectedEventArgs> logFun)
+		public static void AddCompleted(EventHandler<FolderSelectedEventArgs> handler)
 		{
-			EventHandler<FolderSelectedEventArgs> temp = Log;
+			EventHandler<FolderSelectedEventArgs> temp = Completed;
 			EventHandler<FolderSelectedEventArgs> assumed;
 			do {
 				assumed = temp;
-				EventHandler<FolderSelectedEventArgs> updated=(EventHandler<FolderSelectedEventArgs>)Delegate.Combine(assumed,logFun);
-				temp = System.Threading.Interlocked.CompareExchange<EventHandler<FolderSelectedEventArgs>>(ref Log,updated,assumed);
+				EventHandler<FolderSelectedEventArgs> updated=(EventHandler<FolderSelectedEventArgs>)Delegate.Combine(assumed,handler);
+				temp = System.Threading.Interlocked.CompareExchange<EventHandler<FolderSelectedEventArgs>>(ref Completed,updated,assumed);
 			} while (temp != assumed);
 		}
 		/// <summary>
 		/// Same retry loop for removal. Removing a handler that was never added leaves the list
 		/// unchanged.
 		/// </summary>
-		public static void RemoveCompleted(EventHandler<FolderSelectedEventArgs> logFun)
+		public static void RemoveCompleted(EventHandler<FolderSelectedEventArgs> handler)
 		{
-			EventHandler<FolderSelectedEventArgs> temp = Log;
+			EventHandler<FolderSelectedEventArgs> temp = Completed;
 			EventHandler<FolderSelectedEventArgs> assumed;
 			do {
 				assumed = temp;
-				EventHandler<FolderSelectedEventArgs> updated=(EventHandler<FolderSelectedEventArgs>)Delegate.Remove(assumed,logFun);
-				temp = System.Threading.Interlocked.CompareExchange<EventHandler<FolderSelectedEventArgs>>(ref Log,updated,assumed);
+				EventHandler<FolderSelectedEventArgs> updated=(EventHandler<FolderSelectedEventArgs>)Delegate.Remove(assumed,handler);
+				temp = System.Threading.Interlocked.CompareExchange<EventHandler<FolderSelectedEventArgs>>(ref Completed,updated,assumed);
 			} while (temp != assumed);
 	    }
 		  #endregion
@@ -55,7 +55,7 @@ namespace App.Desktop
 		/// Resolved against the working directory when the window is constructed, not when the file
 		/// is written.
 		/// </summary>
-		private String strIniPath=Environment.CurrentDirectory+StringLookup.amf(1092371493);
+		private String strIniPath=Environment.CurrentDirectory+StringLookup.Get(1092371493);
 		private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
 			this.DragMove();
@@ -68,8 +68,8 @@ namespace App.Desktop
 		private void closeButton_Click(object sender, RoutedEventArgs e)
 		{
 			FolderSelectedEventArgs args = new FolderSelectedEventArgs();
-			args.air(false);
-			Log.Invoke(this, args);
+			args.SetConfirmed(false);
+			Completed.Invoke(this, args);
             this.Close();
 		}
 		
@@ -90,11 +90,11 @@ namespace App.Desktop
 			if(strSourcePath==string.Empty) return;
 			// Saved before subscribers are notified, so a handler that reads the INI file sees the
 			// new folder.
-			IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092378334), strSourcePath, strIniPath);
+			IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092378334), strSourcePath, strIniPath);
 			FolderSelectedEventArgs args = new FolderSelectedEventArgs();
-			args.air(true);
-			args.air(strSourcePath);
-			Log.Invoke(this, args);
+			args.SetConfirmed(true);
+			args.SetFolder(strSourcePath);
+			Completed.Invoke(this, args);
 			Close();
 		}
 		
@@ -106,11 +106,11 @@ namespace App.Desktop
 		{
 			var currentDirectory=AppState.EnsureDataDirectory();
 			// 检查配置文件是否存在目录
-		    String  temp = IniFileHelper.ReadFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092378334), strIniPath);
+		    String  temp = IniFileHelper.ReadFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092378334), strIniPath);
 		    if (string.IsNullOrEmpty(temp))
 		    {
-		        temp=currentDirectory+StringLookup.amf(1092378356);
-		        IniFileHelper.WriteFileKeyContent(StringLookup.amf(1092372260), StringLookup.amf(1092378334), temp, strIniPath);
+		        temp=currentDirectory+StringLookup.Get(1092378356);
+		        IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092378334), temp, strIniPath);
 		    }
 		    // 初始化
 		    pathTextBox.Text = temp;

@@ -16,7 +16,7 @@ namespace App.Desktop
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var str = value?.ToString();
-            if(str == StringLookup.amf(1092375993))
+            if(str == StringLookup.Get(1092375993))
             {
             	return Visibility.Collapsed;
             }else{

@@ -24,12 +24,12 @@ namespace App.Desktop
         public FileDetails SelectedFile = null;
         private FileResult _result = new FileResult();
         private string _baseSavePath = string.Empty;
+        private bool _isNameAsc = true;
         private bool _isSizeAsc = true;
-        private bool _isTimeAsc = true;
-        private bool _isNumAsc = true;
+        private bool _isStatusAsc = true;
         private List<FileDetails> _downLoadList = new List<FileDetails>();
         private ToolDetails _modelTool;
-        private string _strWindow;
+        private string _iniPath;
 
         public ToolDetailWindow()
         {
@@ -46,14 +46,14 @@ namespace App.Desktop
             _modelTool = tool;
         }
 
-        public string GetIniSection()
+        public string GetIniPath()
         {
-            return _strWindow;
+            return _iniPath;
         }
 
-        public void SetIniSection(string section)
+        public void SetIniPath(string path)
         {
-            _strWindow = section;
+            _iniPath = path;
         }
 
         #region 窗口外围事件
@@ -67,7 +67,7 @@ namespace App.Desktop
             Close();
         }
 
-        private async void MinBtn_OnClick(object sender, RoutedEventArgs e)
+        private async void DownloadButton_OnClick(object sender, RoutedEventArgs e)
         {
             await InitFileData();
             StartDownload();
@@ -140,42 +140,42 @@ namespace App.Desktop
             await InitFileData();
         }
 
-        private void Button1_OnClick(object sender, RoutedEventArgs e)
+        private void SortByName_OnClick(object sender, RoutedEventArgs e)
         {
             List<FileDetails> list = new List<FileDetails>();
-            if (_isSizeAsc)
+            if (_isNameAsc)
             {
                 var tempList = _result.list;
                 list = tempList.OrderBy(c => c.name).ToList();
-                _isSizeAsc = false;
+                _isNameAsc = false;
             }
             else
             {
                 var tempList = _result.list;
                 list = tempList.OrderByDescending(c => c.name).ToList();
-                _isSizeAsc = true;
+                _isNameAsc = true;
             }
             FileListBox.ItemsSource = null;
             FileListBox.ItemsSource = list;
             FileListBox.UpdateLayout();
         }
 
-        private void Button2_OnClick(object sender, RoutedEventArgs e)
+        private void SortBySize_OnClick(object sender, RoutedEventArgs e)
         {
             List<FileDetails> list = new List<FileDetails>();
-            if (_isTimeAsc)
+            if (_isSizeAsc)
             {
                 var tempList = _result.list;
                 list = tempList.OrderBy(c => c.size).ToList();
 
-                _isTimeAsc = false;
+                _isSizeAsc = false;
             }
             else
             {
                 var tempList = _result.list;
                 list = tempList.OrderByDescending(c => c.size).ToList();
 
-                _isTimeAsc = true;
+                _isSizeAsc = true;
             }
 
             FileListBox.ItemsSource = null;
@@ -183,22 +183,22 @@ namespace App.Desktop
             FileListBox.UpdateLayout();
         }
 
-        private void Button3_OnClick(object sender, RoutedEventArgs e)
+        private void SortByStatus_OnClick(object sender, RoutedEventArgs e)
         {
             List<FileDetails> list = new List<FileDetails>();
-            if (_isNumAsc)
+            if (_isStatusAsc)
             {
                 var tempList = _result.list;
                 list = tempList.OrderBy(c => c.Value).ToList();
 
-                _isNumAsc = false;
+                _isStatusAsc = false;
             }
             else
             {
                 var tempList = _result.list;
                 list = tempList.OrderByDescending(c => c.Value).ToList();
 
-                _isNumAsc = true;
+                _isStatusAsc = true;
             }
 
             FileListBox.ItemsSource = null;
@@ -241,7 +241,7 @@ namespace App.Desktop
             try
             {
                 //首先给本地路径赋值
-                _baseSavePath = IniFileHelper.ReadFileKeyContent(AppConfig.ToolFileSectionPath, "Path", GetIniSection());
+                _baseSavePath = IniFileHelper.ReadFileKeyContent(AppConfig.ToolFileSectionPath, "Path", GetIniPath());
                 //属性拼接
                 string savePath = _baseSavePath + @"\" + GetTool().ID;
 
@@ -259,7 +259,7 @@ namespace App.Desktop
                             continue;
                         }
                         var md5 =
-                            EncryptHelper.CompressFile(savePath + @"\" + _result.list[i].name).ToLower();
+                            EncryptHelper.HashFile(savePath + @"\" + _result.list[i].name).ToLower();
                         
                         if (string.IsNullOrWhiteSpace(md5))
                         {
@@ -357,7 +357,7 @@ namespace App.Desktop
 
                     if (File.Exists(filePath))
                     {
-                        md5 = EncryptHelper.CompressFile(savePath + @"\" + _downLoadList[i].name).ToLower();
+                        md5 = EncryptHelper.HashFile(savePath + @"\" + _downLoadList[i].name).ToLower();
                         if (string.IsNullOrWhiteSpace(md5))
                         {
                             continue;
