@@ -6,8 +6,7 @@ public static class AppState {
     /// </summary>
     public static string dataDirectory = System.Environment.CurrentDirectory + StringLookup.Get(1092371493);
     public static BrineNix.ToolBox.Model.Entity.User CurrentUser() {
-        BrineNix.ToolBox.Model.Entity.User currentUser = _currentUser;
-        return currentUser;
+        return _currentUser;
     }
     public static void CurrentUser(BrineNix.ToolBox.Model.Entity.User value) {
         _currentUser = value;
@@ -47,29 +46,25 @@ public static class AppState {
     }
     public static string EnsureDataDirectory() {
         string text = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092371545), dataDirectory);
-        bool flag = text == System.String.Empty;
         // An empty setting falls back to a folder on the current drive. That path is written back
         // so later calls read it.
-        if (flag) {
+        if (text == System.String.Empty) {
             string currentDirverPath = BrineNix.ToolBox.Common.Computer.GetDriver();
             text = currentDirverPath + StringLookup.Get(1092371565);
             BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092371545), text, dataDirectory);
         }
-        bool flag2 = System.IO.Directory.Exists(text);
-        if (!flag2) {
+        if (!System.IO.Directory.Exists(text)) {
             System.IO.Directory.CreateDirectory(text);
         }
         string text2 = text + StringLookup.Get(1092371583);
-        bool flag3 = System.IO.File.Exists(text2);
         // The starter file is only created when missing, so existing content is never overwritten.
-        if (!flag3) {
+        if (!System.IO.File.Exists(text2)) {
             System.IO.FileStream stream = new System.IO.FileStream(text2, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(stream);
             streamWriter.WriteLine(StringLookup.Get(1092371600));
             streamWriter.Close();
             stream.Close();
         }
-        string result = text;
-        return result;
+        return text;
     }
 }

@@ -19,8 +19,7 @@ public sealed class ErrorLogger
 
     public static ErrorLogger GetInstance()
     {
-        ErrorLogger logManager = ErrorLogger._instance;
-        return logManager;
+        return ErrorLogger._instance;
     }
 
     public void WriteLog(string content)

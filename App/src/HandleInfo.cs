@@ -14,20 +14,17 @@ public struct HandleInfo
 
     public nint Handle()
     {
-        nint value = this._handle;
-        return value;
+        return this._handle;
     }
 
     public string Title()
     {
-        string value = this._title;
-        return value;
+        return this._title;
     }
 
     public string ClassName()
     {
-        string value = this._className;
-        return value;
+        return this._className;
     }
 
     public void Handle(nint value)

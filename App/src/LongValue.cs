@@ -76,25 +76,25 @@ internal sealed class LongValue : VariantBase
         switch (srcValue.GetTypeCode())
         {
             case 22:
-                Value((long)(Convert.ToByte(((ByteValue)srcValue).Value())));
+                Value(Convert.ToByte(((ByteValue)srcValue).Value()));
                 break;
             case 1:
-                Value((long)(((IntValue)srcValue).Value()));
+                Value(((IntValue)srcValue).Value());
                 break;
             case 4:
-                Value((long)(((Int16Value)srcValue).GetInt16()));
+                Value(((Int16Value)srcValue).GetInt16());
                 break;
             case 21:
-                Value((long)(((ShortValue)srcValue).Value()));
+                Value(((ShortValue)srcValue).Value());
                 break;
             case 15:
-                Value((long)(((CharValue)srcValue).Value()));
+                Value(((CharValue)srcValue).Value());
                 break;
             case 19:
-                Value((long)(((UShortValue)srcValue).Value()));
+                Value(((UShortValue)srcValue).Value());
                 break;
             case 2:
-                Value((long)(((UIntValue)srcValue).Value()));
+                Value(((UIntValue)srcValue).Value());
                 break;
             case 17:
                 Value(((LongValue)srcValue).Value());
@@ -109,7 +109,7 @@ internal sealed class LongValue : VariantBase
                 Value(Convert.ToInt64(((ObjectValue)srcValue).Content()));
                 break;
             case 13:
-                Value((long)(((IntPointerValue)srcValue).Value()));
+                Value(((IntPointerValue)srcValue).Value());
                 break;
             case 23:
                 Value((long)((ulong)((UnsignedNativeValue)srcValue).UnsignedValue()));
@@ -120,7 +120,7 @@ internal sealed class LongValue : VariantBase
             default:
                 throw new ArgumentOutOfRangeException();
             case 5:
-                Value((long)(((ByteVariant)srcValue).Value()));
+                Value(((ByteVariant)srcValue).Value());
                 break;
             case 24:
                 Value((long)(((DoubleValue)srcValue).Value()));

@@ -59,7 +59,7 @@ internal sealed class UnsignedNativeValue : VariantBase
                 UnsignedValue(((UnsignedNativeValue)srcValue).UnsignedValue());
                 break;
             case 5:
-                UnsignedValue((UIntPtr)(uint)(((ByteVariant)srcValue).Value()));
+                UnsignedValue(((ByteVariant)srcValue).Value());
                 break;
             case 21:
                 // Signed sources are cast through ulong, so -1 becomes ulong.MaxValue before the
@@ -72,10 +72,10 @@ internal sealed class UnsignedNativeValue : VariantBase
                 UnsignedValue((UIntPtr)(ulong)(((IntValue)srcValue).Value()));
                 break;
             case 19:
-                UnsignedValue((UIntPtr)(uint)(((UShortValue)srcValue).Value()));
+                UnsignedValue(((UShortValue)srcValue).Value());
                 break;
             case 2:
-                UnsignedValue((UIntPtr)(((UIntValue)srcValue).Value()));
+                UnsignedValue(((UIntValue)srcValue).Value());
                 break;
             case 17:
                 UnsignedValue((UIntPtr)(ulong)(((LongValue)srcValue).Value()));
@@ -90,7 +90,7 @@ internal sealed class UnsignedNativeValue : VariantBase
                 UnsignedValue((UIntPtr)((ulong)(((FloatValue)srcValue).Value())));
                 break;
             case 7:
-                UnsignedValue(new UIntPtr((ulong)(Convert.ToUInt64(((DecimalValue)srcValue).Value()))));
+                UnsignedValue(new UIntPtr(Convert.ToUInt64(((DecimalValue)srcValue).Value())));
                 break;
             case 24:
                 UnsignedValue((UIntPtr)((ulong)(((DoubleValue)srcValue).Value())));

@@ -17,8 +17,7 @@ internal class VariantBase
 
     public virtual VariantBase Clone()
     {
-        VariantBase clone = (VariantBase)MemberwiseClone();
-        return clone;
+        return (VariantBase)MemberwiseClone();
     }
 
     public virtual object GetBoxed()

@@ -37,59 +37,45 @@ namespace App.Desktop
 		private async void SubmitButton_Click(object sender, RoutedEventArgs e)
 		{
 			string text = this.DescriptionTextBox.Text;
-			bool flag = string.IsNullOrWhiteSpace(text);
-			if (flag)
+			if (string.IsNullOrWhiteSpace(text))
 			{
 				DispatchHelper.ShowMessage(MessageKind.Warning, this.FindResource(StringLookup.Get(1092378169)).ToString(), null);
 				return;
 			}
 			// Same 150 limit as in DescriptionTextBox_TextChanged. Keep the two values in step.
-			flag = text.Length > 150;
-			if (flag)
+			if (text.Length > 150)
 			{
 				DispatchHelper.ShowMessage(MessageKind.Warning, this.FindResource(StringLookup.Get(1092378189)).ToString(), null);
 				return;
 			}
-			string text2 = StringLookup.Get(1092372060);
+			string reason = StringLookup.Get(1092372060);
 			// The radios share a parent without a GroupName, so WPF allows only one of them to be
 			// checked. Because the checks run in order, a later match would still overwrite an
 			// earlier one.
-			bool? isChecked = this.FirstReasonRadio.IsChecked;
-			flag = isChecked.Value;
-			if (flag)
+			if (this.FirstReasonRadio.IsChecked.Value)
 			{
-				text2 = StringLookup.Get(1092372586);
+				reason = StringLookup.Get(1092372586);
 			}
-			isChecked = this.SecondReasonRadio.IsChecked;
-			flag = isChecked.Value;
-			if (flag)
+			if (this.SecondReasonRadio.IsChecked.Value)
 			{
-				text2 = StringLookup.Get(1092372729);
+				reason = StringLookup.Get(1092372729);
 			}
-			isChecked = this.ThirdReasonRadio.IsChecked;
-			flag = isChecked.Value;
-			if (flag)
+			if (this.ThirdReasonRadio.IsChecked.Value)
 			{
-				text2 = StringLookup.Get(1092378208);
+				reason = StringLookup.Get(1092378208);
 			}
-			isChecked = this.FourthReasonRadio.IsChecked;
-			flag = isChecked.Value;
-			if (flag)
+			if (this.FourthReasonRadio.IsChecked.Value)
 			{
-				text2 = StringLookup.Get(1092378216);
+				reason = StringLookup.Get(1092378216);
 			}
-			isChecked = this.DefaultReasonRadio.IsChecked;
-			flag = isChecked.Value;
-			if (flag)
+			if (this.DefaultReasonRadio.IsChecked.Value)
 			{
-				text2 = StringLookup.Get(1092372060);
+				reason = StringLookup.Get(1092372060);
 			}
 			// The await resumes on the UI thread, so the messages and Close below run on the
 			// dispatcher.
-			FileOperationResult fileOperationResult = await FileRepository.FileReport(AppState.CurrentUser().Token, this.file.file_id, text2, text);
-			FileOperationResult fileOperationResult2 = fileOperationResult;
-			flag = fileOperationResult2.status;
-			if (flag)
+			FileOperationResult fileOperationResult = await FileRepository.FileReport(AppState.CurrentUser().Token, this.file.file_id, reason, text);
+			if (fileOperationResult.status)
 			{
 				DispatchHelper.ShowMessage(MessageKind.Success, this.FindResource(StringLookup.Get(1092378224)).ToString(), null);
 				this.Close();
@@ -98,14 +84,13 @@ namespace App.Desktop
 			{
 				// Only this one server reply is shown as a localized resource. Any other info text
 				// is shown as the server sent it.
-				flag = fileOperationResult2.info == StringLookup.Get(1092378244);
-				if (flag)
+				if (fileOperationResult.info == StringLookup.Get(1092378244))
 				{
 					DispatchHelper.ShowMessage(MessageKind.Warning, this.FindResource(StringLookup.Get(1092378271)).ToString(), null);
 				}
 				else
 				{
-					DispatchHelper.ShowMessage(MessageKind.Warning, fileOperationResult2.info, null);
+					DispatchHelper.ShowMessage(MessageKind.Warning, fileOperationResult.info, null);
 				}
 			}
 		}
@@ -113,8 +98,7 @@ namespace App.Desktop
 		private void DescriptionTextBox_TextChanged(object sender, TextChangedEventArgs e)
 		{
 			string text = this.DescriptionTextBox.Text;
-			bool flag = text.Length <= 150;
-			if (flag)
+			if (text.Length <= 150)
 			{
 				this.lastDescription = text;
 			}

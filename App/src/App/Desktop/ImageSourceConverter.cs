@@ -13,30 +13,29 @@ namespace App.Desktop
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
 			string text = value.ToString();
-			string text2 = string.Empty;
-			string text3 = text;
-			if (text3 != null)
+			string uri = string.Empty;
+			if (text != null)
 			{
-				if (!(text3 == StringLookup.Get(1092372060)))
+				if (!(text == StringLookup.Get(1092372060)))
 				{
-					if (!(text3 == StringLookup.Get(1092372586)))
+					if (!(text == StringLookup.Get(1092372586)))
 					{
-						if (text3 == StringLookup.Get(1092372729))
+						if (text == StringLookup.Get(1092372729))
 						{
-							text2 = StringLookup.Get(1092379636);
+							uri = StringLookup.Get(1092379636);
 						}
 					}
 					else
 					{
-						text2 = StringLookup.Get(1092379605);
+						uri = StringLookup.Get(1092379605);
 					}
 				}
 				else
 				{
-					text2 = StringLookup.Get(1092379575);
+					uri = StringLookup.Get(1092379575);
 				}
 			}
-			return new BitmapImage(new Uri(text2, UriKind.Relative));
+			return new BitmapImage(new Uri(uri, UriKind.Relative));
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -24,8 +24,7 @@ namespace App.Desktop {
 
 		protected override void OnStartup(StartupEventArgs e) {
 			base.OnStartup(e);
-			Boolean condition = File.Exists(AppState.dataDirectory);
-			if (!condition) {
+			if (!File.Exists(AppState.dataDirectory)) {
 				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372284), StringLookup.Get(1092372303), AppState.dataDirectory);
 				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372315), StringLookup.Get(1092372332), AppState.dataDirectory);
 				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372347), StringLookup.Get(1092372362), AppState.dataDirectory);
@@ -34,31 +33,26 @@ namespace App.Desktop {
 			}
 
 			String theme = IniFileHelper.ReadFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372284), AppState.dataDirectory);
-			condition = theme != String.Empty;
-			if (!condition) {
+			if (theme == String.Empty) {
 				theme = StringLookup.Get(1092372303);
 				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372284), StringLookup.Get(1092372303), AppState.dataDirectory);
 			}
 
-			condition = theme == StringLookup.Get(1092372303);
-			if (!condition) {
-				ThemeManager.SetTheme(StringLookup.Get(1092372442));
+			if (theme != StringLookup.Get(1092372303)) {
+				ThemeManager.SetTheme(PlugInEnvironment.MayaId);
 			} else {
 				ThemeManager.SetTheme(StringLookup.Get(1092372421));
 			}
 
 			Process current = Process.GetCurrentProcess();
-			condition = Process.GetProcessesByName(current.ProcessName).Length > 1;
-			if (condition) {
+			if (Process.GetProcessesByName(current.ProcessName).Length > 1) {
 				MessageBoxResult result = MessageBox.Show(FindResource(StringLookup.Get(1092372459)).ToString(), StringLookup.Get(1092372477), MessageBoxButton.YesNo);
-				condition = result == MessageBoxResult.Yes;
-				if (condition) {
+				if (result == MessageBoxResult.Yes) {
 					Process[] processes = Process.GetProcessesByName(current.ProcessName);
 					for (int index = 0; index < processes.Length; index++) {
 						Process other = processes[index];
 						try {
-							condition = current.Id == other.Id;
-							if (!condition) {
+							if (current.Id != other.Id) {
 								other.Kill();
 							}
 						} catch (Exception exception) {
@@ -78,13 +72,10 @@ namespace App.Desktop {
 				mainWindow = new MainWindow();
 				mainWindow.Hide();
 				String version = String.Empty;
-				condition = UpdateLauncher.InvokeHostCheck(out version);
-				if (condition) {
-					condition = UpdateLauncher.HasLaunched;
-					if (!condition) {
+				if (UpdateLauncher.InvokeHostCheck(out version)) {
+					if (!UpdateLauncher.HasLaunched) {
 						DispatchHelper.ShowMessage(MessageKind.Question, FindResource(StringLookup.Get(1092372009)).ToString() + version + FindResource(StringLookup.Get(1092372025)).ToString(), null);
-						condition = DispatchHelper.Confirmed;
-						if (condition) {
+						if (DispatchHelper.Confirmed) {
 							UpdateLauncher.RelaunchApplication();
 						} else {
 							ShowStartWindow();
@@ -117,8 +108,7 @@ namespace App.Desktop {
 
 		private void OnCarouselClosed(object sender, EventArgs e) {
 			DispatchHelper.ShowMessage(MessageKind.Confirm, FindResource(StringLookup.Get(1092372068)).ToString(), null);
-			Boolean condition = DispatchHelper.Confirmed;
-			if (!condition) {
+			if (!DispatchHelper.Confirmed) {
 				IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092372315), StringLookup.Get(1092372088), AppState.dataDirectory);
 			}
 

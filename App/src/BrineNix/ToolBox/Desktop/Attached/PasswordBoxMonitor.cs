@@ -13,11 +13,9 @@ namespace BrineNix.ToolBox.Desktop.Attached
 		private static void OnIsMonitoringChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			PasswordBox passwordBox = d as PasswordBox;
-			bool flag = passwordBox == null;
-			if (!flag)
+			if (passwordBox != null)
 			{
-				bool flag2 = (bool)e.NewValue;
-				if (flag2)
+				if ((bool)e.NewValue)
 				{
 					// The changed callback fires only when the value actually changes, so
 					// repeating true adds no second handler.
@@ -33,8 +31,7 @@ namespace BrineNix.ToolBox.Desktop.Attached
 		private static void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
 		{
 			PasswordBox passwordBox = sender as PasswordBox;
-			bool flag = passwordBox == null;
-			if (!flag)
+			if (passwordBox != null)
 			{
 				PasswordBoxMonitor.SetPassword(passwordBox, passwordBox.Password);
 			}
