@@ -20,7 +20,7 @@ namespace BrineNix.ToolBox.Tests
             using (var folder = new TempFolder())
             {
                 AppState.dataDirectory = Path.Combine(folder.Path, "settings.ini");
-                string fallback = Computer.GetDriver() + StringLookup.Get(1092371565);
+                string fallback = Computer.GetDrive() + StringLookup.Get(1092371565);
                 try
                 {
                     Assert.Equal(fallback, AppState.EnsureDataDirectory());

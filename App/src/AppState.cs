@@ -49,8 +49,8 @@ public static class AppState {
         // An empty setting falls back to a folder on the current drive. That path is written back
         // so later calls read it.
         if (text == System.String.Empty) {
-            string currentDirverPath = BrineNix.ToolBox.Common.Computer.GetDriver();
-            text = currentDirverPath + StringLookup.Get(1092371565);
+            string currentDrivePath = BrineNix.ToolBox.Common.Computer.GetDrive();
+            text = currentDrivePath + StringLookup.Get(1092371565);
             BrineNix.ToolBox.Common.IniFileHelper.WriteFileKeyContent(StringLookup.Get(1092372260), StringLookup.Get(1092371545), text, dataDirectory);
         }
         if (!System.IO.Directory.Exists(text)) {

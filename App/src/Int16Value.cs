@@ -5,7 +5,7 @@ internal sealed class Int16Value : VariantBase
 {
     private short _value;
 
-    public short GetInt16()
+    public short Value()
     {
         return this._value;
     }

@@ -82,7 +82,7 @@ internal sealed class LongValue : VariantBase
                 Value(((IntValue)srcValue).Value());
                 break;
             case 4:
-                Value(((Int16Value)srcValue).GetInt16());
+                Value(((Int16Value)srcValue).Value());
                 break;
             case 21:
                 Value(((ShortValue)srcValue).Value());

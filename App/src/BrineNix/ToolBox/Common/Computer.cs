@@ -11,7 +11,7 @@ namespace BrineNix.ToolBox.Common
         /// <summary>
         /// 当前盘符: the root of the drive the program runs from.
         /// </summary>
-        public static string GetDriver()
+        public static string GetDrive()
         {
             return Path.GetPathRoot(Environment.CurrentDirectory);
         }
