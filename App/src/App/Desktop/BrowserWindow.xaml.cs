@@ -23,16 +23,16 @@ namespace App.Desktop
 			// hostBorder exists only after InitializeComponent, so the host must be created after
 			// it.
 			browserHost = new BrowserHost(hostBorder);
-			 // CloseTimer goes to the host as a NavigationCallback and is also the close button's
+			 // CloseButton_Click goes to the host as a NavigationCallback and is also the close button's
 			 // handler.
-			 browserHost.SetCloseCallback(new NavigationCallback( CloseTimer));
+			 browserHost.SetCloseCallback(new NavigationCallback( CloseButton_Click));
            wb= browserHost.GetBrowser();
            wb.Navigate(new Uri(StringLookup.Get(1092378489)));
 		}
 		/// <summary>
 		/// Activates the owner after closing so focus goes back to it.
 		/// </summary>
-		private void CloseTimer(object sender, RoutedEventArgs e)
+		private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             Close();
             Owner.Activate();
