@@ -18,8 +18,8 @@ namespace App.Desktop
 		/// </summary>
 		private static EventHandler<FolderSelectedEventArgs> Completed;
 		/// <summary>
-		/// Lock-free add: CompareExchange stores the combined list only if Completed is unchanged since
-		/// it was read, and otherwise retries, so concurrent adds are not lost.
+		/// Lock-free add: CompareExchange stores the combined list only if Completed is unchanged
+		/// since it was read, and otherwise retries, so concurrent adds are not lost.
 		/// </summary>
 		public static void AddCompleted(EventHandler<FolderSelectedEventArgs> handler)
 		{
